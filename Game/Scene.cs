@@ -38,7 +38,8 @@ public static class Scene
         ui.SafeEnchantButton = MakeButton("Safe Enchant", hud, forge.StartSafeUpgrade);
         ui.PlayerProfileButton = MakeButton("Profile", hud, profile.OpenAndClosePlayerProfile);
         MakeButton("Help", hud, profile.OpenHelpPage);
-        ui.rewardedAdsButton = MakeButton("Rewarded Ad", hud, () => { });
+        ui.rewardedAdsButton = MakeButton("Rewarded Ad", hud, forge.ShowRewardedAd);
+        ui.rewardedAdsButton.onClick.AddListener(() => ui.rewardedAdsButton.gameObject.SetActive(false));
         ui.rewardedAdsButton.gameObject.SetActive(false);
 
         ui.SliderBG = Make("Slider BG", null, false);
@@ -88,8 +89,8 @@ public static class Scene
         ui.WarningDialog = Make("Warning Dialog", null, false);
         forge.warningDialog = ui.WarningDialog.AddComponent<WarningDialogManager>();
         forge.warningDialog.Message_txt = MakeText("Message", ui.WarningDialog);
-        ui.WarningDialog_Ok = MakeButton("OK", ui.WarningDialog, () => { });
-        MakeButton("Close Warning", ui.WarningDialog, () => { });
+        ui.WarningDialog_Ok = MakeButton("OK", ui.WarningDialog, forge.warningDialog.WatchVideo);
+        MakeButton("Close Warning", ui.WarningDialog, forge.warningDialog.CloseWarningDialog);
     }
 
     static GameObject Make(string name, GameObject parent = null, bool active = true)

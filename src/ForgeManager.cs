@@ -39,6 +39,18 @@ public class ForgeManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows a rewarded video only if one is loaded, and gives 3 upgrade gems for it.
+    /// </summary>
+    public void ShowRewardedAd()
+    {
+        if (Advertisement.IsReady())
+        {
+            Advertisement.Show("rewardedVideo");
+            playerProfile.GetStuffs(0, 3, 0, 0); //Give upgrade gems and save.
+        }
+    }
+
     #region UI_Functions
     public void ClosePanel() //Closes upgrade info panel.
     {
