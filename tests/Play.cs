@@ -1,6 +1,7 @@
 // Drives the scene of Game/ the way the console host does, in a fresh data folder for each new game.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -32,4 +33,30 @@ public static class Play
     }
 
     public static bool Active(string name) => GameObject.Find(name) != null;
+
+    public static string[] ActiveWeapons() =>
+        GameObject.FindWithTag("Weapons").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
+
+    /// <summary>Seeds Random with the first seed whose draws pass the check, as a test controls a roll in Unity.</summary>
+    public static void Seed(Func<bool> draws)
+    {
+        var seed = 0;
+        do
+        {
+            UnityEngine.Random.InitState(++seed);
+        }
+        while (!draws());
+        UnityEngine.Random.InitState(seed);
+    }
+
+    /// <summary>Runs the commands and returns what Debug.Log printed meanwhile.</summary>
+    public static string Logged(params string[] commands)
+    {
+        var console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        Do(commands);
+        Console.SetOut(console);
+        return log.ToString();
+    }
 }
