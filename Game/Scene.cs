@@ -10,7 +10,6 @@ public static class Scene
     public static void Load()
     {
         EngineHost.NewScene();
-        var ui = Make("UIManager").AddComponent<UIManager>();
         var forge = Make("ForgeManager").AddComponent<ForgeManager>();
         var profile = Make("PlayerProfileManager").AddComponent<PlayerProfileManager>();
         Make("SaveLoadManager").AddComponent<SaveLoadManager>();
@@ -27,6 +26,9 @@ public static class Scene
             Make("Glow", weapon).AddComponent<ParticleSystem>();
         }
         Make("Shop").AddComponent<OpenShop>();
+        // Made after the scripts whose state it shows, so that it updates last and each screen shows
+        // what its frame changed.
+        var ui = Make("UIManager").AddComponent<UIManager>();
 
         var hud = Make("HUD");
         ui.WeaponInfo_txt = MakeText("Weapon Info", hud);

@@ -253,7 +253,7 @@ public class GameTests
         Profile.ItemUpgradeLevel = 2;
         Profile.TotalCoins = 4321;
         Profile.LuckyGems_Quantity = 7;
-        Do("wait 0", "wait 0");
+        Do("wait 0");
         Assert.Contains("Weapon Info: Dragonborn Sword +2\nCoins: 4,321\nUpgrade Gems: 10x\nImmortal Gems: 0x\nLucky Gems: 7x", Host.Screen());
     }
 }
