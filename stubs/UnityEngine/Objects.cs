@@ -123,14 +123,18 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
+    /// <summary>Nothing is drawn here: playing and stopping leave no trace, the glow size is kept.</summary>
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
         public float startSize { get; set; }
 
-        public void Play() => isPlaying = true;
+        public void Play()
+        {
+        }
 
-        public void Stop() => isPlaying = false;
+        public void Stop()
+        {
+        }
     }
 
     /// <summary>A blank placeholder: the game's art is not part of this build.</summary>
