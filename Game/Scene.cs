@@ -1,6 +1,5 @@
 // Builds the game's one scene in code, in place of the Unity scene file, which is not written here; the
-// art is blank placeholders. It is built in the same order every time, so that the instance IDs in the
-// save find the same weapon again after a restart.
+// art is blank placeholders.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

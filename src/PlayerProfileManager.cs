@@ -11,6 +11,7 @@ public class PlayerProfileManager : MonoBehaviour
     [HideInInspector] public int ItemUpgradeLevel;
     [HideInInspector] public float TotalCoins;
     public GameObject EquippedWeapon;
+    [HideInInspector] public string EquippedWeaponName; //Saved, since an object reference does not outlive the session.
     [HideInInspector] public int SuccessfullUpgrade;
     [HideInInspector] public int HighestUpgrade;
     [HideInInspector] public int UpgradeGems_Quantity;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Saves the profile as JSON in persistentDataPath and restores it at start, putting the equipped
-/// weapon back by matching its name.
+/// weapon back by matching its saved name.
 /// </summary>
 public class SaveLoadManager : MonoBehaviour
 {
@@ -44,6 +44,10 @@ public class SaveLoadManager : MonoBehaviour
         {
             playerProfile.HighestUpgrade = playerProfile.EquippedWeapon.GetComponent<Weapon>().ItemUpgradeLevel;
         }
+        if (playerProfile.EquippedWeapon != null)
+        {
+            playerProfile.EquippedWeaponName = playerProfile.EquippedWeapon.name; //Save equipped weapon by name.
+        }
         string data = JsonUtility.ToJson(playerProfile); //Wrap up data in propper way.
         File.WriteAllText(FilePath, data); //Save data.
     }
@@ -53,12 +57,12 @@ public class SaveLoadManager : MonoBehaviour
         if (File.Exists(FilePath)) //Checks if any data eexist.
         {
             string loadedData = File.ReadAllText(FilePath); //Read data.
-            // Overwrites fields in place; EquippedWeapon comes back as an object reference, so it
-            // is matched again by name against the scene weapons.
+            // Overwrites fields in place; the EquippedWeapon reference is from the session that saved,
+            // so the weapon is matched again by its saved name against the scene weapons.
             JsonUtility.FromJsonOverwrite(loadedData, playerProfile); //Loads a propper data.
 
             //Make sure equipped weapon becomes actived.
-            if (playerProfile.EquippedWeapon == null)
+            if (string.IsNullOrEmpty(playerProfile.EquippedWeaponName))
             {
                 foreach (Transform weapons in GameObject.FindWithTag("Weapons").transform) //Search for weapons list.
                 {
@@ -76,7 +80,7 @@ public class SaveLoadManager : MonoBehaviour
                 // is.
                 foreach (Transform weapons in GameObject.FindWithTag("Weapons").transform) //Search for weapons list.
                 {
-                    if (weapons.gameObject.name == (playerProfile.EquippedWeapon.name)) //Weapon if eqquipped weapon.
+                    if (weapons.gameObject.name == (playerProfile.EquippedWeaponName)) //Weapon if eqquipped weapon.
                     {
                         weapons.gameObject.SetActive(true); //Activate equipped weapon.
                         playerProfile.EquippedWeapon = weapons.gameObject; //Set equipped weapon.

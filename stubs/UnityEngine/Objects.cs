@@ -25,9 +25,10 @@ namespace UnityEngine
 
         internal static Object FindByInstanceID(int id) => byInstanceID.GetValueOrDefault(id);
 
+        /// <summary>A new session: its objects get IDs that no earlier session's objects had, as in Unity.</summary>
         internal static void ResetInstanceIDs()
         {
-            nextInstanceID = 0;
+            nextInstanceID = new System.Random().Next(1, 1 << 20) * 1000;
             byInstanceID.Clear();
         }
 
