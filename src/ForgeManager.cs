@@ -70,9 +70,8 @@ public class ForgeManager : MonoBehaviour
             StartCoroutine(UpgradeWithDelay()); //Start forge.
             playerProfile.UpgradeGems_Quantity -= 1; //Pay a gem.
 
-            // A lucky gem is spent on every forge while any are held; Update picks the boosted
-            // rate only while at least one remains, so spending the last one drops the next rate
-            // back.
+            // A lucky gem is spent on every forge while any are held; the roll keeps the boosted
+            // rate that the forge began with, even when this was the last one.
             if (playerProfile.LuckyGems_Quantity > 0) //If player has lucky gem.
             {
                 playerProfile.LuckyGems_Quantity -= 1; //Pay a gem.
@@ -134,6 +133,8 @@ public class ForgeManager : MonoBehaviour
     /// </summary>
     IEnumerator Safe_UpgradeWithDelay() //Timing for safe upgrade.
     {
+        var startRate = SuccessRate; //Rate before the gems are paid, lucky gem included.
+
         //Closing buttons during forge.
         uiManager.EnchantButton.interactable = false;
         uiManager.SafeEnchantButton.interactable = false;
@@ -149,6 +150,7 @@ public class ForgeManager : MonoBehaviour
         // running.
         yield return new WaitForSeconds(3f); //Game process time.
         ForgeParticle.Stop();
+        SuccessRate = startRate; //Roll against the rate the forge began with.
         Safe_UpgradeItem(); //Calling upgrade function after delay.
 
         uiManager.ForgeInfoPanel.SetActive(true); //Activating info panel.
@@ -164,6 +166,8 @@ public class ForgeManager : MonoBehaviour
 
     IEnumerator UpgradeWithDelay() //Timing for upgrade.
     {
+        var startRate = SuccessRate; //Rate before the gems are paid, lucky gem included.
+
         //Closing buttons during forge.
         uiManager.EnchantButton.interactable = false;
         uiManager.SafeEnchantButton.interactable = false;
@@ -175,6 +179,7 @@ public class ForgeManager : MonoBehaviour
         ForgeParticle.Play();
         yield return new WaitForSeconds(3f); //Game process time.
         ForgeParticle.Stop();
+        SuccessRate = startRate; //Roll against the rate the forge began with.
         UpgradeItem(); //Calling upgrade function after delay.
 
         uiManager.ForgeInfoPanel.SetActive(true); //Activating info panel.
@@ -282,8 +287,8 @@ public class ForgeManager : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Rates and glow are set again every frame, so SuccessRate always follows the current level
-    /// and lucky gem count.
+    /// Rates and glow are set again every frame, so SuccessRate follows the current level and lucky
+    /// gem count; a forge's roll uses the rate it began with.
     /// </summary>
     void Update()
     {

@@ -54,6 +54,10 @@ public class GameTests
         Assert.Contains($"Info: SUCCESS (+{Profile.TotalCoins - 1000} Coins)", Host.Screen());
         Assert.Contains("[Enchant] [Safe Enchant] [Profile] [Help] [Rewarded Ad]", Host.Screen());
         Assert.False(Active("Slider BG"));
+        Profile.LuckyGems_Quantity = 1;
+        Seed(() => Random.value is > 0.95f and <= 0.9975f);
+        Do("click Close Info", "click Enchant", "wait 3");
+        Assert.Equal(2, Profile.ItemUpgradeLevel);
     }
 
     [Fact]
@@ -64,12 +68,13 @@ public class GameTests
         Profile.ImmortalGems_Quantity = 2;
         Profile.LuckyGems_Quantity = 1;
         Seed(() => Random.value > 0.9f);
-        Do("click Safe Enchant");
+        Do("wait 0", "click Safe Enchant");
         Assert.Equal((9, 1, 0), (Profile.UpgradeGems_Quantity, Profile.ImmortalGems_Quantity, Profile.LuckyGems_Quantity));
         Do("wait 3");
         Assert.Contains("Info: FAILED! (Immortal Gem Used.)", Host.Screen());
         Assert.Equal(5, Profile.ItemUpgradeLevel);
-        Seed(() => Random.value < 0.1f);
+        Profile.LuckyGems_Quantity = 1;
+        Seed(() => Random.value is > 0.43f and <= 0.4515f);
         Do("click Close Info", "click Safe Enchant", "wait 3");
         Assert.Equal(6, Profile.ItemUpgradeLevel);
         Assert.InRange(Profile.TotalCoins, 1250, 1500);

@@ -15,7 +15,7 @@ public class RuleTests
         {
             Profile.ItemUpgradeLevel = level;
             Seed(() => Random.value > 0.9f);
-            Do("click Enchant", "wait 3");
+            Do("wait 0", "click Enchant", "wait 3");
             Assert.Contains("Info: FAILED\n", Host.Screen());
             Assert.Equal(after, Profile.ItemUpgradeLevel);
             Assert.Equal(after, Profile.EquippedWeapon.GetComponent<Weapon>().ItemUpgradeLevel);
