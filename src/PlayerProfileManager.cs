@@ -66,11 +66,11 @@ public class PlayerProfileManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs in every build, so U and R work in release too.
+    /// U and R work only in the Editor and development builds, not in release.
     /// </summary>
     void Update() //Dev stuffs
     {
-        if (Input.GetKeyDown(KeyCode.U)) //Give Stuffs
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.U)) //Give Stuffs
         {
             PlayerName = "GameMaster";
             GetStuffs(100000, 50, 50, 50);
@@ -79,7 +79,7 @@ public class PlayerProfileManager : MonoBehaviour
 
         // Saves the reset values, then clears PlayerPrefs, which removes every bought weapon flag
         // and the stored quit time.
-        if (Input.GetKeyDown(KeyCode.R)) //Reset game stats.
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.R)) //Reset game stats.
         {
             PlayerName = "New Player";
             TotalCoins = 1000;

@@ -249,6 +249,11 @@ public class GameTests
         Assert.Equal(("New Player", 1000f, 10, 0, 0, 0), (Profile.PlayerName, Profile.TotalCoins, Profile.UpgradeGems_Quantity, Profile.LuckyGems_Quantity, Profile.ImmortalGems_Quantity, Profile.ItemUpgradeLevel));
         Assert.Equal("Dragonborn Sword", Profile.EquippedWeapon.name);
         Assert.Equal(0, PlayerPrefs.GetInt("Frost Blade"));
+        Profile.TotalCoins = 5;
+        Debug.isDebugBuild = false;
+        Do("key U", "key R");
+        Debug.isDebugBuild = true;
+        Assert.Equal(("New Player", 5f), (Profile.PlayerName, Profile.TotalCoins));
     }
 
     [Fact]

@@ -113,6 +113,9 @@ namespace UnityEngine
 
     public static class Debug
     {
+        /// <summary>The console host runs a development build; a test may set it false to play a release build.</summary>
+        public static bool isDebugBuild { get; set; } = true;
+
         public static void Log(object message) => Console.WriteLine(message);
     }
 
