@@ -91,11 +91,13 @@ public class PlayerProfileManager : MonoBehaviour
 
             ItemUpgradeLevel = 0; //Item +0.
             EquippedWeapon.GetComponent<Weapon>().ItemUpgradeLevel = 0;
+            EquippedWeapon.SetActive(false); //Deactivate the weapon that was equipped.
             foreach (Transform weapons in GameObject.FindWithTag("Weapons").transform) //Search for weapons list.
             {
                 if (weapons.gameObject.name == ("Dragonborn Sword")) //Weapon if Dragonborns sword.
                 {
                     EquippedWeapon = weapons.gameObject; //Set Dragonborns sword.
+                    weapons.gameObject.SetActive(true); //Activate equipped weapon.
                 }
             }
 

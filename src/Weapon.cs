@@ -25,7 +25,7 @@ public class Weapon : MonoBehaviour
             if (FindObjectOfType<PlayerProfileManager>().ItemUpgradeLevel > 0) //Set upgrade level to playerprofile.
             {
                 ItemUpgradeLevel = FindObjectOfType<PlayerProfileManager>().ItemUpgradeLevel; //Update weapons upgrade level.
-                FindObjectOfType<Weapon>().GlowParticle.Play(); //Enable weapon glow.
+                GlowParticle.Play(); //Enable weapon glow.
             }
 
             // Glow size follows the GlowRate that ForgeManager sets every frame.
