@@ -38,11 +38,10 @@ public class SaveLoadManager : MonoBehaviour
 
     public void SaveData() //Save data.
     {
-        // HighestUpgrade is read from the weapon's own level, which Weapon copies from the profile
-        // only while that level is above 0.
-        if (playerProfile.EquippedWeapon != null && playerProfile.EquippedWeapon.GetComponent<Weapon>().ItemUpgradeLevel > playerProfile.HighestUpgrade) //Save highest upgrade level.
+        // HighestUpgrade is read from the profile's level, which the weapon only copies a frame later.
+        if (playerProfile.ItemUpgradeLevel > playerProfile.HighestUpgrade) //Save highest upgrade level.
         {
-            playerProfile.HighestUpgrade = playerProfile.EquippedWeapon.GetComponent<Weapon>().ItemUpgradeLevel;
+            playerProfile.HighestUpgrade = playerProfile.ItemUpgradeLevel;
         }
         if (playerProfile.EquippedWeapon != null)
         {

@@ -214,13 +214,13 @@ public class GameTests
     public void ProfileReloadsTheSaveAndShowsThePlayer()
     {
         NewGame();
-        Do("tap Shop", "click Close Shop");
+        Do("click Enchant", "wait 3", "click Close Info");
         Profile.PlayerName = "Unsaved";
         Do("click Profile");
         var screen = Host.Screen();
         Assert.Contains("Player Name: New Player", screen);
-        Assert.Contains("Successfull Upgrades: 0", screen);
-        Assert.Contains("Highest Upgrades: +0", screen);
+        Assert.Contains("Successfull Upgrades: 1", screen);
+        Assert.Contains("Highest Upgrades: +1", screen);
         Assert.Contains("Equipped Weapon: Dragonborn Sword", screen);
         Do("click Profile");
         Assert.False(Active("Player Profile Panel"));
